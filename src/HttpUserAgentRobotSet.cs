@@ -8,6 +8,7 @@
 using System;
 #pragma warning disable CS1591
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace TorleNix.HttpUserAgentParser;
@@ -21,7 +22,7 @@ internal sealed class HttpUserAgentRobotSet
 
     public HttpUserAgentRobotSet((string, string)[] robots)
     {
-        ReadOnlyEntries = new ReadOnlyArrayWrapper<(string, string)>(robots.ToArray());
+        ReadOnlyEntries = new ReadOnlyCollection<(string, string)>(robots.ToArray());
         Keys = Array.ConvertAll(robots, static robot => robot.Item1);
         _first = robots.FirstOrDefault();
         // The decoded search starts at index 1 when the first key has no space or the list is
