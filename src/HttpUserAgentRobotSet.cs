@@ -15,31 +15,30 @@ namespace TorleNix.HttpUserAgentParser;
 
 internal sealed class HttpUserAgentRobotSet
 {
-    private readonly (string, string) _first;
+    private readonly (string Key, string Name) _first;
     private readonly int _decodedStart;
     private readonly int[] _literalPlusRules;
     public object CacheGeneration { get; } = new();
 
-    public HttpUserAgentRobotSet((string, string)[] robots)
+    public HttpUserAgentRobotSet((string Key, string Name)[] robots)
     {
-        ReadOnlyEntries = new ReadOnlyCollection<(string, string)>(robots.ToArray());
-        Keys = Array.ConvertAll(robots, static robot => robot.Item1);
+        ReadOnlyEntries = new ReadOnlyCollection<(string Key, string Name)>(robots.ToArray());
+        Keys = Array.ConvertAll(robots, static robot => robot.Key);
         _first = robots.FirstOrDefault();
         // The decoded search starts at index 1 when the first key has no space or the list is
         // empty; otherwise it starts at 0.
-        _decodedStart = _first.Item1?.Contains(' ') != true ? 1 : 0;
+        _decodedStart = _first.Key?.Contains(' ') != true ? 1 : 0;
         // Index 0 is left out; these keys are tested against the original text in MatchAfterFirst.
-        _literalPlusRules = [.. Enumerable.Range(0, robots.Length).Skip(1).Where(i => robots[i].Item1.Contains('+'))];
+        _literalPlusRules = [.. Enumerable.Range(0, robots.Length).Skip(1).Where(i => robots[i].Key.Contains('+'))];
         Matcher = new PriorityTokenMatcher<HttpUserAgentRules.RobotDetector>(Keys, [1]);
         AnchorMatcher = new PriorityTokenMatcher<HttpUserAgentRules.RobotAnchorDetector>(HttpUserAgentRules.CreateRobotAnchors(Keys, HttpUserAgentRules.CuratedRobotAnchors), default);
     }
 
     public string? MatchFirst(ReadOnlySpan<char> original)
     {
-        var value = _first.Item1;
-        if (value is null || !original.Contains(value.AsSpan(), StringComparison.OrdinalIgnoreCase))
+        if (_first.Key is null || !original.Contains(_first.Key.AsSpan(), StringComparison.OrdinalIgnoreCase))
             return null;
-        return _first.Item2;
+        return _first.Name;
     }
 
     public string? MatchAfterFirst(ReadOnlySpan<char> original, ReadOnlySpan<char> decoded) =>
@@ -57,10 +56,10 @@ internal sealed class HttpUserAgentRobotSet
             if (selected >= 0 && index >= selected)
                 break;
             if (original.Contains(Keys[index].AsSpan(), StringComparison.OrdinalIgnoreCase))
-                return ReadOnlyEntries[index].Item2;
+                return ReadOnlyEntries[index].Name;
         }
 
-        return selected < 0 ? null : ReadOnlyEntries[selected].Item2;
+        return selected < 0 ? null : ReadOnlyEntries[selected].Name;
     }
 
     private int FindAfterFirst(ReadOnlySpan<char> decoded)
@@ -71,7 +70,7 @@ internal sealed class HttpUserAgentRobotSet
         return Matcher.Find(decoded, _decodedStart);
     }
 
-    public IReadOnlyList<(string, string)> ReadOnlyEntries { get; }
+    public IReadOnlyList<(string Key, string Name)> ReadOnlyEntries { get; }
     public string[] Keys { get; }
     public PriorityTokenMatcher<HttpUserAgentRules.RobotDetector> Matcher { get; }
     public PriorityTokenMatcher<HttpUserAgentRules.RobotAnchorDetector> AnchorMatcher { get; }
