@@ -5,8 +5,8 @@
  * pre-check and then the priority matcher. Keys containing '+' that appear in the raw text win
  * when they rank earlier than that result. The constructor builds all of this once.
  */
-using System;
 #pragma warning disable CS1591
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
